@@ -304,7 +304,7 @@ namespace _570_CTIMODULES
         /// </summary>
         public void ctiprocessStartUp()
         {
-            string fullPath = Application.StartupPath + @"\" + CTIPROGFILENAME;
+            string fullPath = Application.StartupPath + Path.DirectorySeparatorChar + CTIPROGFILENAME;
             if (lenDir(fullPath))
             {
                 _putiniAutoRun(fullPath);

@@ -305,6 +305,7 @@ namespace _900VB6LIKEMODULES
             VScroll1.Name = "VScroll1";
             VScroll1.Size = new System.Drawing.Size(20, 115);
             VScroll1.TabIndex = 29;
+            VScroll1.ValueChanged += VScroll1_ValueChanged;
             // 
             // TLbl5
             // 
@@ -667,6 +668,12 @@ namespace _900VB6LIKEMODULES
             this.Dispose();
         }
 
+
+        private void VScroll1_ValueChanged(System.Object sender, System.EventArgs e)
+        {
+            pt = VScroll1.Value;
+            dataView();
+        }
 
         private void timer_Tick(object sender, EventArgs e)
         {

@@ -229,6 +229,7 @@ namespace _900VB6LIKEMODULES
                             }
                         }
                         reader.Close();
+                        flg = true;
                     }
                 }
             }
@@ -267,6 +268,7 @@ namespace _900VB6LIKEMODULES
                             }
                         }
                     }
+                    flg = true;
                 }
             }
             catch { }
@@ -996,7 +998,7 @@ namespace _900VB6LIKEMODULES
         public bool jetCompExt(string source, string dest)
         {
             bool flg = false;
-            string jetcompexepath = Application.StartupPath + "\\jetcomp.exe";
+            string jetcompexepath = Application.StartupPath + Path.DirectorySeparatorChar + "jetcomp.exe";
             if (this.lenDir(jetcompexepath))
             {
                 if (this.lenDir(source))
@@ -4399,7 +4401,7 @@ namespace _900VB6LIKEMODULES
             string result = s;
             for (int i = s.Length - 1; i >= 0; i--)
             {
-                if (s.Substring(i, 1).Equals("\\"))
+                if (s.Substring(i, 1).Equals(Path.DirectorySeparatorChar.ToString()))
                 {
                     result = s.Substring(0, i);
                     break;
@@ -4417,9 +4419,9 @@ namespace _900VB6LIKEMODULES
         public string getFullPathFileName(string path, string s)
         {
             string result = path;
-            if (result.Length > 0 && !result.Substring(result.Length - 1, 1).Equals("\\"))
+            if (result.Length > 0 && !result.Substring(result.Length - 1, 1).Equals(Path.DirectorySeparatorChar.ToString()))
             {
-                result += "\\";
+                result += Path.DirectorySeparatorChar;
             }
             result += s;
             return result;
@@ -4481,10 +4483,10 @@ namespace _900VB6LIKEMODULES
                 string path = this.getFolderName(filename);
                 string shortname = this.getShortFileName(filename);
 
-                string pp = path + "\\" + DateTime.Now.ToString("yyMMdd")
-                          + "\\" + DateTime.Now.ToString("HHmm");
+                string pp = path + Path.DirectorySeparatorChar + DateTime.Now.ToString("yyMMdd")
+                          + Path.DirectorySeparatorChar + DateTime.Now.ToString("HHmm");
                 this.mkFolderX(pp);
-                this.fileCopy(filename, pp + "\\" + shortname);
+                this.fileCopy(filename, pp + Path.DirectorySeparatorChar + shortname);
                 this.DeleteFileOrFolder(filename);
 
             }
@@ -4608,9 +4610,9 @@ namespace _900VB6LIKEMODULES
         public string getWriteFileName(string f, string basef, string ext)
         {
             string path = f;
-            if (path.Length > 1 && !path.Substring(path.Length - 1, 1).Equals("\\"))
+            if (path.Length > 1 && !path.Substring(path.Length - 1, 1).Equals(Path.DirectorySeparatorChar.ToString()))
             {
-                path = path + "\\";
+                path = path + Path.DirectorySeparatorChar;
             }
             string fn = basef;
             if (this.lenDir(path + fn + "." + ext))
