@@ -51,7 +51,8 @@ public class CtiTests
         {
             Assert.True(Helpers.WaitFor(() => File.Exists(Path.Combine(dir, "COM7"))));
             Assert.Equal(0, Helpers.RunCaller(dir, "libttymodem.so", "cti", "7", "ATD0312345678\r"));
-            Assert.True(Helpers.WaitFor(() => File.ReadAllText(Path.Combine(dir, "received.txt")) == "ATD0312345678\r"));
+            string received = Path.Combine(dir, "received.txt");
+            Assert.True(Helpers.WaitFor(() => File.Exists(received) && File.ReadAllText(received) == "ATD0312345678\r"));
         }
         finally
         {
