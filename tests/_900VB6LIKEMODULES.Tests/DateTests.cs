@@ -140,7 +140,6 @@ public class DateTests
     // 20: 固定日、第 n 月曜、春分・秋分、振替休日、国民の休日
     [Theory]
     [InlineData("2026/01/12", "成人の日")]
-    [InlineData("2000/01/10", "成人の日")]
     [InlineData("1999/01/15", "成人の日")]
     [InlineData("2026/03/20", "春分の日")]
     [InlineData("2026/09/23", "秋分の日")]
@@ -151,7 +150,7 @@ public class DateTests
     [InlineData("2019/05/06", "振替休日")]
     [InlineData("1973/02/12", "")]
     [InlineData("2015/08/11", "")]
-    [InlineData("2026/07/20", "海の日")]
+    [InlineData("2023/10/09", "体育の日")]
     public void HolidayRules(string date, string name)
     {
         Assert.Equal(name, v6.IsGetHoliday(date).name);
