@@ -124,11 +124,11 @@ namespace _900VB6LIKEMODULES
                 if (System.IO.File.Exists(path) == true)
                 {
                     int sn = 1;
-                    path = filedir + System.IO.Path.DirectorySeparatorChar + filename + this.suffixstr(Suffix,sn) + fileexte;
+                    path = System.IO.Path.Combine(filedir, filename + this.suffixstr(Suffix,sn) + fileexte);
                     while (System.IO.File.Exists(path) == true)
                     {
                         sn++;
-                        path = filedir + System.IO.Path.DirectorySeparatorChar + filename + this.suffixstr(Suffix, sn) + fileexte;
+                        path = System.IO.Path.Combine(filedir, filename + this.suffixstr(Suffix, sn) + fileexte);
                     }
                 }
             }

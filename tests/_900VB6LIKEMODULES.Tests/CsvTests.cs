@@ -31,6 +31,11 @@ public class CsvTests : IDisposable
         csv.Add("b");
         Assert.True(csv.Save(x, true));
         Assert.Equal(Path.Combine(dir, "x(2).csv"), csv.Path);
+        string cwd = Environment.CurrentDirectory;
+        Environment.CurrentDirectory = dir;
+        Assert.True(csv.Save("売上.csv") && csv.Save("売上.csv"));
+        Environment.CurrentDirectory = cwd;
+        Assert.Equal("売上(1).csv", csv.Path);
         csv.OverWrite = true;
         Assert.True(csv.Save(x, true));
         Assert.True(csv.Save(x, Encoding.UTF8));

@@ -44,8 +44,8 @@ public class DateTests
     [InlineData("20260105", "2026/01/05")]
     [InlineData("990105", "1999/01/05")]
     [InlineData("２０２６／０１／０５", "2026/01/05")]
-    [InlineData("2099/3", "2099/03/01")]
-    [InlineData("2099/0315", "2099/03/15")]
+    [InlineData("2020/3", "2020/03/01")]
+    [InlineData("2024/0229", "2024/02/29")]
     [InlineData("9999/99/99", "9999/99/99")]
     [InlineData("2026/2/30", "")]
     [InlineData("abc", "")]
@@ -105,6 +105,8 @@ public class DateTests
         Assert.Equal("202612", v6.getMonthGatsudo("2026/12/25", "31"));
 
         Assert.True(v6.getWeekDay("2026/12/10", 1, ref s, ref e));
+        Assert.Equal(new[] { "2026/12/07", "2026/12/13" }, new[] { s, e });
+        Assert.True(v6.getWeekDay("2026/12/13", 1, ref s, ref e));
         Assert.Equal(new[] { "2026/12/07", "2026/12/13" }, new[] { s, e });
         Assert.Equal(4, v6.getWeekDayNumber("2026/12/10"));
         Assert.Equal("木曜", v6.getWeekDayStr("2026/12/10", "曜"));

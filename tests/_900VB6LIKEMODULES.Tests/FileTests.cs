@@ -50,7 +50,7 @@ public class FileTests : IDisposable
 
         string deep = Path.Combine(dir, "a", "b", "c");
         Assert.True(v6.mkFolder(P("a")));
-        v6.mkFolderX(deep);
+        Assert.True(v6.mkFolderX(deep));
         Assert.True(Directory.Exists(deep));
         Assert.True(v6.DeleteFileOrFolder(P("a")));
         Assert.False(Directory.Exists(P("a")));
@@ -58,8 +58,10 @@ public class FileTests : IDisposable
         Assert.False(v6.DeleteFileOrFolder(P("z.csv")));
 
         DateTime before = DateTime.Now;
-        v6.fileMoveProcessEnd(x);
+        Assert.True(v6.fileMoveProcessEnd(x));
         Assert.False(File.Exists(x));
+        File.WriteAllText(x, "2");
+        Assert.Equal(!v6.fileMoveProcessEnd(x), File.Exists(x));
         string moved = Path.Combine(dir, before.ToString("yyMMdd"), before.ToString("HHmm"), "x.csv");
         string movedLater = Path.Combine(dir, DateTime.Now.ToString("yyMMdd"), DateTime.Now.ToString("HHmm"), "x.csv");
         Assert.True(File.Exists(moved) || File.Exists(movedLater));
@@ -108,7 +110,9 @@ public class FileTests : IDisposable
         Assert.Equal("あいうえ", v6.readFile(f));
         Assert.Equal("あいうえ", v6.readFile(f, Encoding.UTF8));
         Assert.Equal("あいうえ", v6.readFile(f, ref ok));
+        Assert.True(ok);
         Assert.Equal("", v6.readFile(P("none"), ref ok, Encoding.UTF8));
+        Assert.False(ok);
         Assert.True(v6.writeFile(f, "x"));
         Assert.Equal("x", v6.readFile(f));
 

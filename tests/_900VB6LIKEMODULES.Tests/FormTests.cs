@@ -214,10 +214,14 @@ public class FormTests
         {
             Assert.True(V6().deleteCheck("", "削除"));
         }
-        using (new DialogDriver(Helpers.Press(Keys.F9)))
+        string typed = null;
+        using (new DialogDriver(
+            f => { Helpers.Find<TextBox>(f, "textBox1").Text = "1111"; Helpers.Press(Keys.Escape)(f); typed = Helpers.Find<TextBox>(f, "textBox1").Text; },
+            Helpers.Press(Keys.F9)))
         {
             Assert.False(V6().deleteCheck("", "削除"));
         }
+        Assert.Equal("", typed);
     }
 
     private static string LockFile(string dir, int client, string name)
@@ -252,7 +256,7 @@ public class FormTests
             }
             Assert.False(driver.Forced);
             Assert.Equal("client2", shown);
-            Assert.Single(Directory.GetFiles(dir, "CLW001*.txt"));
+            Assert.Matches(@"^\d{4}/\d\d/\d\d \d\d:\d\d:\d\d,1,", File.ReadAllText(Assert.Single(Directory.GetFiles(dir, "CLW001*.txt"))));
 
             v6._MDBWriteWaitEnd(dir, "1");
             Assert.Empty(Directory.GetFiles(dir));

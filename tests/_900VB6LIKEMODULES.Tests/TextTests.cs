@@ -283,6 +283,7 @@ public class TextTests
     [Theory]
     [InlineData("１２Ｘ３", 36)]
     [InlineData("(1+2)*3=", 9)]
+    [InlineData("2*(3+4)", 14)]
     [InlineData("10÷4", 2.5)]
     [InlineData("12*", 12)]
     [InlineData("12+", 12)]

@@ -813,7 +813,7 @@ namespace _900VB6LIKEMODULES
             {
                 using (StreamWriter sw = new StreamWriter(fname))
                 {
-                    sw.WriteLine(DateTime.Now.ToString() + "," + cl + ","
+                    sw.WriteLine(DateTime.Now.ToString(TIMESTR1) + "," + cl + ","
                         + getIpAddress() + "," + getUserName());
                     sw.Flush();
                     sw.Close();
@@ -2627,6 +2627,7 @@ namespace _900VB6LIKEMODULES
                             else
                             {
                                 y = A[0];
+                                futuremode = FUTUREMODE.NON;
                                 if (A[1].Length == 4)
                                 {
                                     m = A[1].Substring(0, 2);
@@ -3001,6 +3002,10 @@ namespace _900VB6LIKEMODULES
             {
                 int dy = this.getWeekDayNumber(currentDate) + 1;
                 int ddy = sDay - dy;
+                if (ddy > 0)
+                {
+                    ddy -= 7;
+                }
                 //                  切るべき日にちを定義
                 startDate = this.dateSpan(currentDate, ddy);
                 endDate = this.dateSpan(startDate, 6);
@@ -4327,7 +4332,7 @@ namespace _900VB6LIKEMODULES
                             }
                             folder += s;
                         }
-                        this.mkFolder(folder);
+                        flg = this.mkFolder(folder);
                     }
                 }
                 catch (Exception)
@@ -4486,8 +4491,11 @@ namespace _900VB6LIKEMODULES
                 string pp = path + Path.DirectorySeparatorChar + DateTime.Now.ToString("yyMMdd")
                           + Path.DirectorySeparatorChar + DateTime.Now.ToString("HHmm");
                 this.mkFolderX(pp);
-                this.fileCopy(filename, pp + Path.DirectorySeparatorChar + shortname);
-                this.DeleteFileOrFolder(filename);
+                flg = this.fileCopy(filename, pp + Path.DirectorySeparatorChar + shortname);
+                if (flg)
+                {
+                    this.DeleteFileOrFolder(filename);
+                }
 
             }
             return flg;
@@ -5471,11 +5479,13 @@ namespace _900VB6LIKEMODULES
         public string readFile(string path, ref bool reslut, Encoding type)
         {
             string res = "";
+            reslut = false;
             if (this.lenDir(path))
             {
                 try
                 {
                     res = System.IO.File.ReadAllText(path, type);
+                    reslut = true;
                 }
                 catch (Exception) { }
             }
@@ -5764,7 +5774,7 @@ namespace _900VB6LIKEMODULES
             if (strr.Length > 0)
             {
                 string s = strr.Substring(strr.Length - 1, 1);
-                if (s.CompareTo("0") < 0 || s.CompareTo("9") > 0)
+                if ((s.CompareTo("0") < 0 || s.CompareTo("9") > 0) && !s.Equals(")"))
                 {
                     if (s.Equals("*") || s.Equals("/"))
                     {

@@ -179,7 +179,6 @@ namespace _900VB6LIKEMODULES
                     {
                         return;
                     }
-                    this.txtBkStr = this.textBox(this.st).Text;
                     this.textBox(this.st).Text = this.txtBkStr;
                     return;
                 case Keys.F9:
