@@ -60,6 +60,9 @@ namespace _900VB6LIKEMODULES
             {
                 if (t == null)
                 {
+                    buffer = buffer + delimitter + excelcsv_prefix + Siegae + Siegae;
+                    delimitter = Delimitter;
+                    excelcsv_prefix = "";
                     continue;
                 }
 
@@ -83,7 +86,7 @@ namespace _900VB6LIKEMODULES
                     buff = t.ToString();
                 }
 
-                buffer = buffer + delimitter + excelcsv_prefix + Siegae + buff + Siegae;
+                buffer = buffer + delimitter + excelcsv_prefix + Siegae + (Siegae.Length > 0 ? buff.Replace(Siegae, Siegae + Siegae) : buff) + Siegae;
 
                 delimitter = Delimitter;
                 excelcsv_prefix = "";
@@ -119,7 +122,7 @@ namespace _900VB6LIKEMODULES
             string fileexte = System.IO.Path.GetExtension(path);
             string filename = System.IO.Path.GetFileNameWithoutExtension(path);
             string filedir = System.IO.Path.GetDirectoryName(path);
-            if (overwrite == false)
+            if (overwrite == false && append == false)
             {
                 if (System.IO.File.Exists(path) == true)
                 {
@@ -250,7 +253,7 @@ namespace _900VB6LIKEMODULES
                                 //終端文字確認
                                 if (st.Length > 0 && st.Substring(st.Length - 1).Equals("\"") == true)
                                 {
-                                    st = st.Substring(0, st.Length - 1);
+                                    st = st.Substring(0, st.Length - 1).Replace("\"\"", "\"");
                                 }
 
                             }

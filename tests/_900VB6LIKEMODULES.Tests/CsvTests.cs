@@ -19,18 +19,18 @@ public class CsvTests : IDisposable
     {
         string x = Path.Combine(dir, "x.csv");
         Csv csv = new Csv();
-        csv.Add("日付", true, "0012", null, 5);
-        Assert.Equal("\"日付\",=\"0012\",\"5\"\r\n", csv.GetSaveData());
+        csv.Add("日付", true, "0012", null, 5, "a\"b");
+        Assert.Equal("\"日付\",=\"0012\",\"\",\"5\",\"a\"\"b\"\r\n", csv.GetSaveData());
         Assert.True(csv.Save(x));
         Assert.Equal(x, csv.Path);
         Assert.True(csv.Save(x));
         Assert.Equal(Path.Combine(dir, "x(1).csv"), csv.Path);
-        Assert.Equal("\"日付\",=\"0012\",\"5\"\r\n", File.ReadAllText(x, Encoding.GetEncoding("Shift_JIS")));
 
         csv.Clear();
         csv.Add("b");
         Assert.True(csv.Save(x, true));
-        Assert.Equal(Path.Combine(dir, "x(2).csv"), csv.Path);
+        Assert.Equal(x, csv.Path);
+        Assert.Equal("\"日付\",=\"0012\",\"\",\"5\",\"a\"\"b\"\r\n\"b\"\r\n", File.ReadAllText(x, Encoding.GetEncoding("Shift_JIS")));
         string cwd = Environment.CurrentDirectory;
         Environment.CurrentDirectory = dir;
         Assert.True(csv.Save("売上.csv") && csv.Save("売上.csv"));
@@ -76,11 +76,11 @@ public class CsvTests : IDisposable
     public void CsvReading()
     {
         string x = Path.Combine(dir, "x.csv");
-        File.WriteAllText(x, "\"日付\",=\"0012\"\r\n1\t2\r\n", Encoding.GetEncoding("Shift_JIS"));
+        File.WriteAllText(x, "\"日付\",=\"0012\",\"a\"\"b\"\r\n1\t2\r\n", Encoding.GetEncoding("Shift_JIS"));
         Csv csv = new Csv();
         Assert.True(csv.Load(x));
         Assert.Equal(2, csv.LoadData.Count);
-        Assert.Equal(new[] { "日付", "0012" }, csv.LoadData[0]);
+        Assert.Equal(new[] { "日付", "0012", "a\"b" }, csv.LoadData[0]);
         Assert.Equal(new[] { "1", "2" }, csv.LoadData[1]);
         Assert.True(csv.Load(x, Encoding.UTF8));
         Assert.False(csv.Load(Path.Combine(dir, "none.csv")));

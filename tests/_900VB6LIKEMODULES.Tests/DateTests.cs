@@ -152,7 +152,11 @@ public class DateTests
     [InlineData("2019/05/06", "振替休日")]
     [InlineData("1973/02/12", "")]
     [InlineData("2015/08/11", "")]
-    [InlineData("2023/10/09", "体育の日")]
+    [InlineData("2023/10/09", "スポーツの日")]
+    [InlineData("2019/12/23", "")]
+    [InlineData("2026/02/23", "天皇誕生日")]
+    [InlineData("2019/04/30", "国民の休日")]
+    [InlineData("2021/08/09", "振替休日")]
     public void HolidayRules(string date, string name)
     {
         Assert.Equal(name, v6.IsGetHoliday(date).name);

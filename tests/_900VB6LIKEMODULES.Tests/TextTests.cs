@@ -166,7 +166,7 @@ public class TextTests
     [InlineData("N", "ab/cd", "[N] LIKE '%ab%'")]
     [InlineData("N", "a b", "((([N] LIKE '%a%' OR [N] LIKE '%b%')) or [N] LIKE '%a b%' )")]
     [InlineData("N", "a ａｎｄ b", "((([N] LIKE '%a%' AND [N] LIKE '%b%')) or [N] LIKE '%a ａｎｄ b%' )")]
-    [InlineData("N", "a !b", "((([N] LIKE '%a%' OR ([N] IS NOT 'b'))) or [N] LIKE '%a !b%' )")]
+    [InlineData("N", "a !b", "((([N] LIKE '%a%' OR ([N] NOT LIKE '%b%'))) or [N] LIKE '%a !b%' )")]
     [InlineData("N", "（a OR b） AND c", "(((([N] LIKE '%a%' OR [N] LIKE '%b%') AND [N] LIKE '%c%')) or [N] LIKE '%（a OR b） AND c%' )")]
     [InlineData("N", "", "")]
     public void SqlSearchStrBuildsConditions(string field, string input, string expected)

@@ -2343,7 +2343,7 @@ namespace _900VB6LIKEMODULES
                                     }
                                     else
                                     {
-                                        result = result + "(" + field + " IS NOT '" + d[i] + "')";
+                                        result = result + "(" + field + " NOT LIKE '%" + d[i] + "%')";
                                     }
                                     comeChr = "OR";
                                     bool1 = true;
@@ -3440,6 +3440,7 @@ namespace _900VB6LIKEMODULES
                 SetHolidaysJp(1874,1912,1,30,0,0,0,"孝明天皇祭"),
                 SetHolidaysJp(1874,1948,2,11,0,0,0,"紀元節"),
                 SetHolidaysJp(1967,9999,2,11,0,0,0,"建国記念の日"),
+                SetHolidaysJp(2020,9999,2,23,0,0,0,"天皇誕生日"),
                 SetHolidaysJp(1989,1989,2,24,0,0,0,"昭和天皇の大喪の礼"),
                 SetHolidaysJp(1879,1948,3,0,2,0,0,"春季皇霊祭"),
                 SetHolidaysJp(1949,2199,3,0,2,0,0,"春分の日"),
@@ -3449,14 +3450,21 @@ namespace _900VB6LIKEMODULES
                 SetHolidaysJp(1949,1988,4,29,0,0,0,"天皇誕生日"),
                 SetHolidaysJp(1989,2006,4,29,0,0,0,"みどりの日"),
                 SetHolidaysJp(2007,9999,4,29,0,0,0,"昭和の日"),
+                SetHolidaysJp(2019,2019,5,1,0,0,0,"即位の日"),
                 SetHolidaysJp(1949,9999,5,3,0,0,0,"憲法記念日"),
                 SetHolidaysJp(2007,9999,5,4,0,0,0,"みどりの日"),
                 SetHolidaysJp(1949,9999,5,5,0,0,0,"こどもの日"),
                 SetHolidaysJp(1993,1993,6,9,0,0,0,"皇太子・徳仁親王の結婚の儀"),        
                 SetHolidaysJp(1996,2002,7,20,0,0,0,"海の日"),
-                SetHolidaysJp(2003,9999,7,0,1,3,1,"海の日"),
+                SetHolidaysJp(2003,2019,7,0,1,3,1,"海の日"),
+                SetHolidaysJp(2020,2020,7,23,0,0,0,"海の日"),
+                SetHolidaysJp(2021,2021,7,22,0,0,0,"海の日"),
+                SetHolidaysJp(2022,9999,7,0,1,3,1,"海の日"),
                 SetHolidaysJp(1913,1926,7,30,0,0,0,"明治天皇祭"),
-                SetHolidaysJp(2016,9999,8,11,0,0,0,"山の日"),
+                SetHolidaysJp(2016,2019,8,11,0,0,0,"山の日"),
+                SetHolidaysJp(2020,2020,8,10,0,0,0,"山の日"),
+                SetHolidaysJp(2021,2021,8,8,0,0,0,"山の日"),
+                SetHolidaysJp(2022,9999,8,11,0,0,0,"山の日"),
                 SetHolidaysJp(1913,1926,8,31,0,0,0,"天長節"),
                 SetHolidaysJp(1966,2002,9,15,0,0,0,"敬老の日"),
                 SetHolidaysJp(2003,9999,9,0,1,3,1,"敬老の日"),
@@ -3464,13 +3472,17 @@ namespace _900VB6LIKEMODULES
                 SetHolidaysJp(1878,1947,9,0,3,0,0,"秋季皇霊祭"),
                 SetHolidaysJp(1948,2199,9,0,3,0,0,"秋分の日"),
                 SetHolidaysJp(1966,1999,10,10,0,0,0,"体育の日"),
-                SetHolidaysJp(2000,9999,10,0,1,2,1,"体育の日"),
+                SetHolidaysJp(2000,2019,10,0,1,2,1,"体育の日"),
+                SetHolidaysJp(2020,2020,7,24,0,0,0,"スポーツの日"),
+                SetHolidaysJp(2021,2021,7,23,0,0,0,"スポーツの日"),
+                SetHolidaysJp(2022,9999,10,0,1,2,1,"スポーツの日"),
                 SetHolidaysJp(1873,1879,10,17,0,0,0,"神嘗祭"),
                 SetHolidaysJp(1913,1926,10,31,0,0,0,"天長節祝日"),
                 SetHolidaysJp(1873,1911,11,3,0,0,0,"天長節"),
                 SetHolidaysJp(1927,1947,11,3,0,0,0,"明治節"),
                 SetHolidaysJp(1948,9999,11,3,0,0,0,"文化の日"),
                 SetHolidaysJp(1990,1990,11,12,0,0,0,"即位の礼正殿の儀"),
+                SetHolidaysJp(2019,2019,10,22,0,0,0,"即位礼正殿の儀"),
                 SetHolidaysJp(1873,1947,11,23,0,0,0,"新嘗祭"),
                 SetHolidaysJp(1948,9999,11,23,0,0,0,"勤労感謝の日"),
                 SetHolidaysJp(1915,1915,11,10,0,0,0,"即位の礼"),
@@ -3479,7 +3491,7 @@ namespace _900VB6LIKEMODULES
                 SetHolidaysJp(1928,1928,11,10,0,0,0,"即位の礼"),
                 SetHolidaysJp(1928,1928,11,14,0,0,0,"大嘗祭"),
                 SetHolidaysJp(1928,1928,11,16,0,0,0,"大饗第1日"),
-                SetHolidaysJp(1989,9999,12,23,0,0,0,"天皇誕生日"),
+                SetHolidaysJp(1989,2018,12,23,0,0,0,"天皇誕生日"),
                 SetHolidaysJp(1927,1947,12,25,0,0,0,"大正天皇祭"),
             };
 
