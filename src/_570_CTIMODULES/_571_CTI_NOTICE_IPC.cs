@@ -79,13 +79,13 @@ namespace _570_CTIMODULES
         /// <summary>
         /// コマンドと文字列を通知する
         /// </summary>
-        /// <param name="tmpmode">コマンド</param>
-        /// <param name="tmpfname">通知する内容</param>
-        public void DataTrance(int tmpmode,string tmpfname)
+        /// <param name="command">コマンド</param>
+        /// <param name="message">通知する内容</param>
+        public void DataTrance(int command,string message)
         {
             if (OnTrance != null)
             {
-                OnTrance(new ClassFileInfoEventArg(tmpmode, tmpfname));
+                OnTrance(new ClassFileInfoEventArg(command, message));
             }
         }
 

@@ -3163,7 +3163,7 @@ namespace _900VB6LIKEMODULES
 
         private string getDoubleDayDateCompensation(int y, int m, int d)
         {
-            string getDoubleDayDateCompensation = "";
+            string res = "";
             try
             {
                 int midd = DateTime.DaysInMonth(y, m);
@@ -3171,14 +3171,14 @@ namespace _900VB6LIKEMODULES
                 {
                     d = midd;
                 }
-                getDoubleDayDateCompensation = y.ToString("0000") + "/" + m.ToString("00") + "/" + d.ToString("00");
-                if (!this.isDate(getDoubleDayDateCompensation))
+                res = y.ToString("0000") + "/" + m.ToString("00") + "/" + d.ToString("00");
+                if (!this.isDate(res))
                 {
-                    getDoubleDayDateCompensation = "";
+                    res = "";
                 }
             }
             catch (Exception) { }
-            return getDoubleDayDateCompensation;
+            return res;
         }
 
         /// <summary>
@@ -4580,12 +4580,12 @@ namespace _900VB6LIKEMODULES
         /// </summary>
         /// <param name="hwnd">フォームのハンドル</param>
         /// <returns>成功時:true/失敗時false</returns>
-        public bool FDFormat(IntPtr hwnd, uint fmtID)
+        public bool FDFormat(IntPtr hwnd, uint drive)
         {
             bool flg = false;
-            uint v1 = 0;
-            if (Environment.OSVersion.Platform == PlatformID.Win32NT) v1 = 0; else v1 = 0x01;
-            uint ret = SHFormatDrive(hwnd, fmtID, SHFMT_ID_DEFAULT, v1);
+            uint options = 0;
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) options = 0; else options = 0x01;
+            uint ret = SHFormatDrive(hwnd, drive, SHFMT_ID_DEFAULT, options);
 
             if (ret != SHFMT_ERROR && ret != SHFMT_CANCEL && ret != SHFMT_NOFORMAT)
             {
@@ -5148,9 +5148,9 @@ namespace _900VB6LIKEMODULES
                 // 共有メモリに書き込み
                 using (System.IO.MemoryMappedFiles.MemoryMappedViewStream memViewStream = memoryMapFile.CreateViewStream())
                 {
-                    using (System.IO.BinaryWriter reader = new System.IO.BinaryWriter(memViewStream))
+                    using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(memViewStream))
                     {
-                        reader.Write(str);
+                        writer.Write(str);
                     }
                 }
             }
@@ -5177,9 +5177,9 @@ namespace _900VB6LIKEMODULES
                 // 共有メモリをクリア
                 using (System.IO.MemoryMappedFiles.MemoryMappedViewStream memViewStream = memoryMapFile.CreateViewStream())
                 {
-                    using (System.IO.BinaryWriter reader = new System.IO.BinaryWriter(memViewStream))
+                    using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(memViewStream))
                     {
-                        reader.Write("");
+                        writer.Write("");
                     }
                 }
             }
@@ -5215,9 +5215,9 @@ namespace _900VB6LIKEMODULES
                 }
                 using (System.IO.MemoryMappedFiles.MemoryMappedViewStream memViewStream = memoryMapFile.CreateViewStream())
                 {
-                    using (System.IO.BinaryWriter reader = new System.IO.BinaryWriter(memViewStream))
+                    using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(memViewStream))
                     {
-                        reader.Write("");
+                        writer.Write("");
                     }
                 }
             }

@@ -648,8 +648,8 @@ namespace _900VB6LIKEMODULES
 
         private void CMD_Click(System.Object sender, System.EventArgs e)
         {
-            Button Button = (Button)sender;
-            if (!Button.Visible)
+            Button b = (Button)sender;
+            if (!b.Visible)
                 return;
 
             timer.Enabled = false;

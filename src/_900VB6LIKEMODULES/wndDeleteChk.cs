@@ -148,16 +148,16 @@ namespace _900VB6LIKEMODULES
 
         private int textBox_getIndex(object sender)
         {
-            int ncex = 0;
+            int index = 0;
             try
             {
-                TextBox st = (TextBox)sender;
-                ncex = this.v6.intValue(this.v6.getNumStr2(st.Name.Substring(7, st.Name.Length - 7)));
+                TextBox tb = (TextBox)sender;
+                index = this.v6.intValue(this.v6.getNumStr2(tb.Name.Substring(7, tb.Name.Length - 7)));
             }
             catch (Exception)
             {
             }
-            return ncex;
+            return index;
         }
 
         private void textBox_textChanged(object sender, EventArgs e)
