@@ -13,8 +13,8 @@ namespace Example
         {
             _900_VB6Modules v6 = new _900_VB6Modules(
                 Plain(Color.WhiteSmoke), Plain(Color.LightSkyBlue), Plain(Color.SteelBlue),
-                SystemIcons.Information.ToBitmap(), SystemIcons.Question.ToBitmap(),
-                SystemIcons.Exclamation.ToBitmap(), SystemIcons.Error.ToBitmap());
+                SystemIcons.Information.ToBitmap(), SystemIcons.Error.ToBitmap(),
+                SystemIcons.Question.ToBitmap(), SystemIcons.Exclamation.ToBitmap());
 
             string date = v6.getYYMMDD(args.Length > 0 ? args[0] : "2026.1.5");
             string name = v6.vbStrNarrow(args.Length > 1 ? args[1] : "ＡＢＣ商事　カブシキガイシャ");

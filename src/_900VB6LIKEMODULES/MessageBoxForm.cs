@@ -91,22 +91,22 @@ namespace _900VB6LIKEMODULES
             //フォーカスの位置
             this.buttonActivate = 0;
 
-            if ((mode & 1) == 1)
+            if ((mode & _900_VB6Modules.YesNo) == _900_VB6Modules.YesNo)
             {
                 //Yes No 
                 this.buttonMode = 1;
 
-                if ((mode & 128) == 128)
+                if ((mode & _900_VB6Modules.SecondButtonEnable) == _900_VB6Modules.SecondButtonEnable)
                 {
                     this.buttonActivate = 1;//no
                 }
             }
-            else if ((mode & 2) == 2)
+            else if ((mode & _900_VB6Modules.YesNoCancel) == _900_VB6Modules.YesNoCancel)
             {
                 //Yes No Cancel
                 this.buttonMode = 2;
 
-                if ((mode & 128) == 128)
+                if ((mode & _900_VB6Modules.SecondButtonEnable) == _900_VB6Modules.SecondButtonEnable)
                 {
                     this.buttonActivate = 2;//Cancel
                 }
@@ -117,24 +117,20 @@ namespace _900VB6LIKEMODULES
             }
 
             this.marking = -1;
-            if ((mode & 4) == 4)
+            if ((mode & _900_VB6Modules.Information) == _900_VB6Modules.Information)
             {
-                //info
                 this.marking = 0;
             }
-            else if ((mode & 8) == 8)
+            else if ((mode & _900_VB6Modules.Critical) == _900_VB6Modules.Critical)
             {
-                //question
                 this.marking = 1;
             }
-            else if ((mode & 16) == 16)
+            else if ((mode & _900_VB6Modules.Question) == _900_VB6Modules.Question)
             {
-                //exclamation
                 this.marking = 2;
             }
-            else if ((mode & 32) == 32)
+            else if ((mode & _900_VB6Modules.Exclamation) == _900_VB6Modules.Exclamation)
             {
-                //critical
                 this.marking = 3;
             }
             else

@@ -650,7 +650,7 @@ namespace _900VB6LIKEMODULES
 
         public DialogResult sxMsgBoxYesNo(string msg, bool topmost, string wndName)
         {
-            MessageBoxForm cf = new MessageBoxForm(msg, 1 + 16, topmost, wndName,
+            MessageBoxForm cf = new MessageBoxForm(msg, YesNo + Question, topmost, wndName,
                 sxMsgBox_Ba, sxMsgBox_Bb, sxMsgBox_Bc,
                 sxMsgBox_Info1, sxMsgBox_Info2, sxMsgBox_Info3, sxMsgBox_Info4);
             return cf.ShowDialog();
@@ -663,7 +663,7 @@ namespace _900VB6LIKEMODULES
 
         public DialogResult sxMsgBoxInfo(string msg, bool topmost, string wndName)
         {
-            MessageBoxForm cf = new MessageBoxForm(msg, 4, topmost, wndName,
+            MessageBoxForm cf = new MessageBoxForm(msg, Information, topmost, wndName,
                 sxMsgBox_Ba, sxMsgBox_Bb, sxMsgBox_Bc,
                 sxMsgBox_Info1, sxMsgBox_Info2, sxMsgBox_Info3, sxMsgBox_Info4);
             return cf.ShowDialog();
@@ -676,7 +676,7 @@ namespace _900VB6LIKEMODULES
 
         public DialogResult sxMsgBoxCritical(string msg, bool topmost, string wndName)
         {
-            MessageBoxForm cf = new MessageBoxForm(msg, 8, topmost, wndName,
+            MessageBoxForm cf = new MessageBoxForm(msg, Critical, topmost, wndName,
                 sxMsgBox_Ba, sxMsgBox_Bb, sxMsgBox_Bc,
                 sxMsgBox_Info1, sxMsgBox_Info2, sxMsgBox_Info3, sxMsgBox_Info4);
             return cf.ShowDialog();

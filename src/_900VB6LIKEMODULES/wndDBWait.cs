@@ -104,7 +104,7 @@ namespace _900VB6LIKEMODULES
             this.Label2.BackColor = lblBackColor;
             this.Label2.ForeColor = lblForeColor;
             this.Label3.ForeColor = guideForeColor;
-            for (int i = 0; i < 5; ++i)
+            for (int i = 0; i < PTMAX; ++i)
             {
                 NLbl(i + 1).BackColor = Label2.BackColor;
                 CLbl(i + 1).BackColor = Label2.BackColor;

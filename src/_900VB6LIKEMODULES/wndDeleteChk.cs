@@ -302,7 +302,7 @@ namespace _900VB6LIKEMODULES
                     }
                     else
                     {
-                        this.v6.sxMsgBox("重要操作のパスワードが違います", 8, this.Text, this.NormalImage, this.HoverImage, this.PressedImage,
+                        this.v6.sxMsgBox("重要操作のパスワードが違います", _900_VB6Modules.Critical, this.Text, this.NormalImage, this.HoverImage, this.PressedImage,
                             this.Info1, this.Info2, this.Info3, this.Info4);
                         this.textBox(this.st).SelectAll();
                     }
