@@ -381,8 +381,7 @@ namespace _900VB6LIKEMODULES
 
         private void FormKeyDown(object sender, KeyEventArgs e)
         {
-            Keys keyCode = e.KeyCode;
-            switch (keyCode)
+            switch (e.KeyCode)
             {
                 case Keys.Return:
                     if (this.buttonMode == 0)

@@ -392,7 +392,7 @@ namespace _900VB6LIKEMODULES
                 }
                 else
                 {
-                    windowSetTabs((Control)c);
+                    windowSetTabs(c);
                 }
             }
         }
@@ -1339,7 +1339,7 @@ namespace _900VB6LIKEMODULES
             int res = 0;
             if (c.Length > 0)
             {
-                res = Convert.ToChar(c[0].ToString());
+                res = c[0];
             }
             return res;
         }
@@ -1760,8 +1760,7 @@ namespace _900VB6LIKEMODULES
             {
                 LCMapStringW(System.Globalization.CultureInfo.CurrentCulture.LCID,
                 (uint)flags, s, s.Length, outbuff, 4096);
-                destbuff = new string(outbuff.ToCharArray());
-                destbuff = destbuff.TrimEnd('\0');
+                destbuff = outbuff.TrimEnd('\0');
             }
             catch (Exception) { }
 
@@ -2183,11 +2182,10 @@ namespace _900VB6LIKEMODULES
                 for (int i = 0; i < wstr.Length; i++)
                 {
                     string str = wstr.Substring(i, 1);
-                    System.Text.Encoding eunicode = System.Text.Encoding.ASCII;
-                    byte[] bunicode = eunicode.GetBytes(str);
+                    byte[] bytes = System.Text.Encoding.ASCII.GetBytes(str);
                     //記号・制御文字以降は切り捨て
                     if (str.Equals("/") || str.Equals("*") || str.Equals("#")
-                        || (bunicode.Length == 1 && bunicode[0] < 32))
+                        || (bytes.Length == 1 && bytes[0] < 32))
                     {
                         break;
                     }
@@ -3309,14 +3307,13 @@ namespace _900VB6LIKEMODULES
                         d = GetHolidaysSyuubun(y);
                     }
 
-                    string name = h1.name;
                     resUncomplete.Add(new HOLIDAY()
                     {
                         y = y,
                         m = m,
                         d = d,
                         date = y.ToString("0000") + "/" + m.ToString("00") + "/" + d.ToString("00"),
-                        name = name,
+                        name = h1.name,
                         isholiday = true,
                     });
                 }
@@ -5259,7 +5256,7 @@ namespace _900VB6LIKEMODULES
         /// <returns></returns>
         public int intValue(object s)
         {
-            int n = 0; ;
+            int n = 0;
             string s2 = this.getNumStr(this.vbStrNarrow(this.srTrim(s)));
             if (s2.Length > 0)
             {
@@ -5282,7 +5279,7 @@ namespace _900VB6LIKEMODULES
 
         public int intValue2(object s)
         {
-            int n = 0; ;
+            int n = 0;
             string s2 = this.vbStrNarrow((string)s);
             if (s2.Length > 0)
             {
@@ -5311,7 +5308,7 @@ namespace _900VB6LIKEMODULES
         /// <returns></returns>
         public long longValue(object s)
         {
-            long n = 0; ;
+            long n = 0;
             string s2 = this.getNumStr(this.vbStrNarrow(this.srTrim(s)));
             if (s2.Length > 0)
             {
@@ -5340,7 +5337,7 @@ namespace _900VB6LIKEMODULES
         /// <returns></returns>
         public double doubleValue(object s)
         {
-            double n = 0; ;
+            double n = 0;
             string s2 = this.getNumStr(this.vbStrNarrow(this.srTrim(s)));
             if (s2.Length > 0)
             {
@@ -5369,7 +5366,7 @@ namespace _900VB6LIKEMODULES
         /// <returns></returns>
         public float floatValue(object s)
         {
-            float n = 0; ;
+            float n = 0;
             string s2 = this.getNumStr(this.vbStrNarrow(this.srTrim(s)));
             if (s2.Length > 0)
             {

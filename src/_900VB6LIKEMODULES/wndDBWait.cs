@@ -632,15 +632,15 @@ namespace _900VB6LIKEMODULES
 
         private void FormKeyPress(System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == '\r')
             {
                 e.Handled = true;
             }
-            if (e.KeyChar == (char)27)
+            if (e.KeyChar == '\x1b')
             {
                 e.Handled = true;
             }
-            if (e.KeyChar == (char)9)
+            if (e.KeyChar == '\t')
             {
                 e.Handled = true;
             }
@@ -684,7 +684,6 @@ namespace _900VB6LIKEMODULES
             endTime = System.DateTime.Now;
             try
             {
-                int pt1 = 1;
                 int pt2 = 30;
                 int pt1Sec = 1;
                 int ptSec = 1;

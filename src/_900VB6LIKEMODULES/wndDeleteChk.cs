@@ -122,8 +122,7 @@ namespace _900VB6LIKEMODULES
             int it = this.textBox_getIndex(sender);
             try
             {
-                Keys keyCode = e.KeyCode;
-                if (keyCode == Keys.Tab)
+                if (e.KeyCode == Keys.Tab)
                 {
                     e.IsInputKey = true;
 
@@ -167,8 +166,7 @@ namespace _900VB6LIKEMODULES
 
         private void FormKeyDown(object sender, KeyEventArgs e)
         {
-            Keys keyCode = e.KeyCode;
-            switch (keyCode)
+            switch (e.KeyCode)
             {
                 case Keys.Return:
                 case Keys.F7:
