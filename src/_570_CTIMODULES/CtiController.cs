@@ -195,7 +195,7 @@ namespace _570_CTIMODULES
                         }
                     case "なし":
                         {
-                            rsObj.StopBits = StopBits.None;
+                            rsObj.StopBits = StopBits.One;
                             break;
                         }
                     default:
