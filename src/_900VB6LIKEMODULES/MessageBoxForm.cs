@@ -196,7 +196,7 @@ namespace _900VB6LIKEMODULES
                         st[k] = st[k] + s;
                     }
                 }
-                if (st[k].Length > 0)
+                if (st[k].Length > 0 || k == 0)
                 {
                     k++;
                 }

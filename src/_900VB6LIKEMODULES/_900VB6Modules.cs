@@ -1532,7 +1532,7 @@ namespace _900VB6LIKEMODULES
         /// <returns></returns>
         public string htmlEncodeUTP_8(string str)
         {
-            return Uri.EscapeUriString(str);
+            return Uri.EscapeDataString(str);
         }
 
         /// <summary>
@@ -2925,7 +2925,8 @@ namespace _900VB6LIKEMODULES
                         m = 12;
                         y = y - 1;
                     }
-                    startDate = y.ToString("0000") + "/" + m.ToString("00") + "/" + (nShimebi + 1).ToString("00");
+                    DateTime sd = new DateTime(y, m, nShimebi).AddDays(1);
+                    startDate = sd.Year.ToString("0000") + "/" + sd.Month.ToString("00") + "/" + sd.Day.ToString("00");
                 }
                 flg = true;
             }
@@ -4327,9 +4328,9 @@ namespace _900VB6LIKEMODULES
                         string folder = "";
                         int n = 0;
                         //                      \\がルートの読み込み制御
-                        if (path.Substring(0, 2).Equals("\\"))
+                        if (path.Substring(0, 2).Equals("\\\\"))
                         {
-                            folder = "\\";
+                            folder = "\\\\";
                             n = 2;
                         }
                         for (int i = n; i < path.Length; i++)
@@ -5219,6 +5220,10 @@ namespace _900VB6LIKEMODULES
                 }
             }
             catch (Exception) { }
+            if (memoryMapFile != null)
+            {
+                memoryMapFile.Dispose();
+            }
             return co;
         }
        #endregion
