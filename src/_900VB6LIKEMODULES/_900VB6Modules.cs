@@ -2925,8 +2925,7 @@ namespace _900VB6LIKEMODULES
                         m = 12;
                         y = y - 1;
                     }
-                    DateTime sd = new DateTime(y, m, nShimebi).AddDays(1);
-                    startDate = sd.Year.ToString("0000") + "/" + sd.Month.ToString("00") + "/" + sd.Day.ToString("00");
+                    startDate = new DateTime(y, m, nShimebi).AddDays(1).ToString(TIMESTR2);
                 }
                 flg = true;
             }
